@@ -1,4 +1,3 @@
-using dratevex.Data.Model;
 using dratevex.Popups;
 using dratevex.ViewModel;
 using Rg.Plugins.Popup.Services;
