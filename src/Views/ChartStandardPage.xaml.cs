@@ -61,7 +61,7 @@ namespace dratevex.Views
             var ax = new LinearAxis
             {
                 Title = "Voltage (V)",
-                Position = AxisPosition.Bottom,
+                Position = AxisPosition.Left,
                 AxislineStyle = OxyPlot.LineStyle.Solid,
                 MajorGridlineStyle = OxyPlot.LineStyle.Solid,
                 MinorGridlineStyle = OxyPlot.LineStyle.Dot,
@@ -72,7 +72,7 @@ namespace dratevex.Views
             var ax2 = new LinearAxis
             {
                 Title = "Current (mA)",
-                Position = AxisPosition.Left,
+                Position = AxisPosition.Bottom,
                 AxislineStyle = OxyPlot.LineStyle.Solid,
                 MajorGridlineStyle = OxyPlot.LineStyle.Solid,
                 MinorGridlineStyle = OxyPlot.LineStyle.Dot,
