@@ -19,17 +19,17 @@ namespace dratevex.Tests
 
         public static NavigationPage Navigation => (NavigationPage)Application.Current.MainPage;
 
-        public static MainPage Start()
+        public static MainPage Start(TargetIdiom idiom = TargetIdiom.Phone)
         {
-            Device.SetIdiom(TargetIdiom.Phone);
+            Device.SetIdiom(idiom);
             new App();
             return (MainPage)Navigation.CurrentPage;
         }
 
         /// <summary>Taps a main page tile and returns the page it pushed.</summary>
-        public static T Open<T>(string tile) where T : Page
+        public static T Open<T>(string tile, TargetIdiom idiom = TargetIdiom.Phone) where T : Page
         {
-            Tap(Start().FindByName<View>(tile));
+            Tap(Start(idiom).FindByName<View>(tile));
             return (T)Navigation.CurrentPage;
         }
 

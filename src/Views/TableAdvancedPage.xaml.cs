@@ -61,10 +61,10 @@ namespace dratevex.Views
 
                 // max dist 
                 double startDist = System.Convert.ToDouble(Regex.Replace(maxLeds[1].lblTextUp, "[^\\d]", ""));
-                double midDist = System.Convert.ToDouble(Regex.Replace(maxLeds[maxLeds.Count / 2 + 1].lblTextUp, "[^\\d]", ""));
+                double midDist = System.Convert.ToDouble(Regex.Replace(maxLeds[maxLeds.Count / 2].lblTextUp, "[^\\d]", ""));
                 double endDist = System.Convert.ToDouble(Regex.Replace(maxLeds[maxLeds.Count - 1].lblTextUp, "[^\\d]", ""));
                 double startLeds = System.Convert.ToDouble(Regex.Replace(maxLeds[1].lblTextDown, "[^\\d]", ""));
-                double midLeds = System.Convert.ToDouble(Regex.Replace(maxLeds[maxLeds.Count / 2 + 1].lblTextDown, "[^\\d]", ""));
+                double midLeds = System.Convert.ToDouble(Regex.Replace(maxLeds[maxLeds.Count / 2].lblTextDown, "[^\\d]", ""));
                 double endLeds = System.Convert.ToDouble(Regex.Replace(maxLeds[maxLeds.Count - 1].lblTextDown, "[^\\d]", ""));
 
                 // The first row shows the count read from maxLeds. Every later row uses
