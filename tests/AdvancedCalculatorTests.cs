@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using dratevex.Data;
-using dratevex.Popups;
 using dratevex.ViewModel;
 using dratevex.Views;
 using OxyPlot.Series;
@@ -59,24 +58,13 @@ namespace dratevex.Tests
         {
             var (vm, pickers) = Open();
             pickers[3].SelectedIndex = 4;
-            var pop = Assert.IsType<PickerPop>(Assert.Single(PopupNavigation.Instance.PopupStack));
-            Assert.Equal("Enter Driver Voltage (V)", pop.FindByName<Label>("ValueLable").Text);
-
-            Host.Click(pop, "OK");
-            Assert.Single(PopupNavigation.Instance.PopupStack);
-            Assert.Equal(Color.DarkRed, pop.FindByName<Entry>("ValueEntry").BackgroundColor);
-
-            pop.FindByName<Entry>("ValueEntry").Text = "30";
-            Host.Click(pop, "OK");
-            Assert.Empty(PopupNavigation.Instance.PopupStack);
+            Host.EnterCustom(Host.Popup("Enter Driver Voltage (V)"), "30");
             Assert.Equal(new[] { "12.00V", "24.00V", "36.00V", "48.00V", "30 V", "Custom" }, vm.advancedCol[3].picker);
             Assert.Equal("30 V", pickers[3].SelectedItem);
             Assert.Equal("9", vm.MaxLeds[2].lblTextDown);
 
             pickers[2].SelectedIndex = 5;
-            pop = Assert.IsType<PickerPop>(Assert.Single(PopupNavigation.Instance.PopupStack));
-            Assert.Equal("Enter Forward Voltage (V)", pop.FindByName<Label>("ValueLable").Text);
-            Host.Click(pop, "Cancel");
+            Host.Click(Host.Popup("Enter Forward Voltage (V)"), "Cancel");
             Assert.Empty(PopupNavigation.Instance.PopupStack);
             Assert.Equal("3.40V", pickers[2].SelectedItem);
             Assert.Equal("8", vm.MaxLeds[2].lblTextDown);

@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using dratevex.Popups;
+using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 using Xunit;
 
@@ -41,6 +43,25 @@ namespace dratevex.Tests
 
         public static void Click(Element root, string text) =>
             root.Descendants().OfType<Button>().Single(b => b.Text == text).SendClicked();
+
+        /// <summary>Checks that the one open popup is a PickerPop with this prompt, and returns it.</summary>
+        public static PickerPop Popup(string prompt)
+        {
+            var pop = Assert.IsType<PickerPop>(Assert.Single(PopupNavigation.Instance.PopupStack));
+            Assert.Equal(prompt, pop.FindByName<Label>("ValueLable").Text);
+            return pop;
+        }
+
+        /// <summary>OK with an empty entry keeps the popup open and turns the entry red; OK with the value closes it.</summary>
+        public static void EnterCustom(PickerPop pop, string value)
+        {
+            Click(pop, "OK");
+            Assert.Single(PopupNavigation.Instance.PopupStack);
+            Assert.Equal(Color.DarkRed, pop.FindByName<Entry>("ValueEntry").BackgroundColor);
+            pop.FindByName<Entry>("ValueEntry").Text = value;
+            Click(pop, "OK");
+            Assert.Empty(PopupNavigation.Instance.PopupStack);
+        }
 
         /// <summary>Realises a row of a CollectionView from its item template and returns its Picker.</summary>
         public static Picker Realize(CollectionView view, object row)

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using dratevex.Data;
-using dratevex.Popups;
 using dratevex.ViewModel;
 using dratevex.Views;
 using OxyPlot;
@@ -51,24 +50,13 @@ namespace dratevex.Tests
         {
             var (vm, pickers) = Open();
             pickers[1].SelectedIndex = 5;
-            var pop = Assert.IsType<PickerPop>(Assert.Single(PopupNavigation.Instance.PopupStack));
-            Assert.Equal("Enter Fixture Voltage (V)", pop.FindByName<Label>("ValueLable").Text);
-
-            Host.Click(pop, "OK");
-            Assert.Single(PopupNavigation.Instance.PopupStack);
-            Assert.Equal(Color.DarkRed, pop.FindByName<Entry>("ValueEntry").BackgroundColor);
-
-            pop.FindByName<Entry>("ValueEntry").Text = "30";
-            Host.Click(pop, "OK");
-            Assert.Empty(PopupNavigation.Instance.PopupStack);
+            Host.EnterCustom(Host.Popup("Enter Fixture Voltage (V)"), "30");
             Assert.Equal(new[] { "5 V", "12 V", "24 V", "36 V", "48 V", "30 V", "Custom" }, vm.standardCol[1].picker);
             Assert.Equal("30 V", pickers[1].SelectedItem);
             Assert.Equal("At cable length 20m driver Voltage needs to be 30.04V", vm.cableResult);
 
             pickers[2].SelectedIndex = 5;
-            pop = Assert.IsType<PickerPop>(Assert.Single(PopupNavigation.Instance.PopupStack));
-            Assert.Equal("Enter Distance (m)", pop.FindByName<Label>("ValueLable").Text);
-            Host.Click(pop, "Cancel");
+            Host.Click(Host.Popup("Enter Distance (m)"), "Cancel");
             Assert.Empty(PopupNavigation.Instance.PopupStack);
             Assert.Equal("50m", pickers[2].SelectedItem);
             Assert.Equal("At cable length 50m driver Voltage needs to be 30.09V", vm.cableResult);
