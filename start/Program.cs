@@ -5,7 +5,7 @@ using Xamarin.Forms;
 
 PhonePlatform.Phone.Init();
 var app = new dratevex.App();
-Page page = app.MainPage is NavigationPage navigation ? navigation.CurrentPage : app.MainPage;
+Page page = ((NavigationPage)app.MainPage).CurrentPage;
 page.Layout(new Rectangle(0, 0, 360, 640));
 
 Console.WriteLine("Page: " + page.GetType().Name);
