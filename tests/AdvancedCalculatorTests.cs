@@ -68,6 +68,11 @@ namespace dratevex.Tests
             Assert.Empty(PopupNavigation.Instance.PopupStack);
             Assert.Equal("3.40V", pickers[2].SelectedItem);
             Assert.Equal("8", vm.MaxLeds[2].lblTextDown);
+
+            // The table reads the custom "30 V" as the page does, at each of the page's distances.
+            vm.ShowTable.Execute(null);
+            var rows = (IList<StandTableObj>)Host.Navigation.CurrentPage.FindByName<CollectionView>("AdvTblCol").ItemsSource;
+            Assert.All(vm.MaxLeds.Skip(1), m => Assert.Equal(m.lblTextDown, rows.Single(r => r.Up == m.lblTextUp).Down));
         }
 
         [Fact]

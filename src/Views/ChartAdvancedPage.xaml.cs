@@ -93,8 +93,8 @@ namespace dratevex.Views
 
 
                 double volt = Convert.ToDouble(Regex.Replace(advancedList[1].PickerSelected, "[^\\d]", string.Empty));
-                double volt_drop = Convert.ToDouble(Regex.Replace(advancedList[3].PickerSelected, "[^\\d]", string.Empty));
-                double brightness = Convert.ToDouble(Regex.Replace(advancedList[2].PickerSelected, "[^\\d]", string.Empty));
+                double volt_drop = Convert.ToDouble(Regex.Replace(advancedList[3].PickerSelected, "[^\\d.]", string.Empty));
+                double brightness = Convert.ToDouble(Regex.Replace(advancedList[2].PickerSelected, "[^\\d.]", string.Empty));
                 double maxTotalValue = Convert.ToDouble(Regex.Replace(advancedList[4].PickerSelected, "[^\\d]", string.Empty));
                 double maxSegmentValue = Convert.ToDouble(Regex.Replace(advancedList[5].PickerSelected, "[^\\d]", string.Empty));
 
@@ -115,10 +115,10 @@ namespace dratevex.Views
                 // exactly on max1.
                 for (int i = 0; i <= 20; i++)
                 {
-                    // Each point's X is a distance in metres. The divisions by 1000 and 100 turn
-                    // the picker figures into the units calcMaxLeds takes. For example, a voltage
-                    // picker reading "24000" gives 24 and "50%" gives 0.5.
-                    series1.Points.Add(new DataPoint(min1 + size * i, Calculator.calcMaxLeds(cable, volt / 1000, volt_drop / 100, brightness / 100, (min1 + size * i) / 1000)));
+                    // Each point's X is a distance in metres. The divisions by 1000 turn milliamps
+                    // into amps and metres into kilometres; the two voltages are read as numbers.
+                    // For example, "350 mA" gives 0.35 and "3.20V" or a custom "3.4 V" stay 3.2 and 3.4.
+                    series1.Points.Add(new DataPoint(min1 + size * i, Calculator.calcMaxLeds(cable, volt / 1000, volt_drop, brightness, (min1 + size * i) / 1000)));
                 }
                 plotModel.Series.Add(series1);
                 plotModel.Axes.Add(x);

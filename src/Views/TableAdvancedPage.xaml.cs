@@ -81,8 +81,8 @@ namespace dratevex.Views
                 Cable cable = new Cable(advancedList[0].pickerIndex);
                 // Entries 0 to 4 must all be present. Note that index 3 is read before index 2.
                 double wFromLed = Convert.ToDouble(Regex.Replace(advancedList[1].PickerSelected, "[^\\d]", ""));
-                double wBackToLed = Convert.ToDouble(Regex.Replace(advancedList[3].PickerSelected, "[^\\d]", ""));
-                double ledUsage = Convert.ToDouble(Regex.Replace(advancedList[2].PickerSelected, "[^\\d]", ""));
+                double wBackToLed = Convert.ToDouble(Regex.Replace(advancedList[3].PickerSelected, "[^\\d.]", ""));
+                double ledUsage = Convert.ToDouble(Regex.Replace(advancedList[2].PickerSelected, "[^\\d.]", ""));
                 double dsaQty = Convert.ToDouble(Regex.Replace(advancedList[4].PickerSelected, "[^\\d]", ""));
 
 
@@ -166,7 +166,7 @@ namespace dratevex.Views
                     //recalc table for diff dist to leds
                     startDist += interceptIncrement;
                     widthIncrement += (width - 30) / 20;
-                    currentMaxLeds = Calculators.Calculator.calcMaxLeds(cable, wFromLed / 1000, wBackToLed / 100, ledUsage / 100, startDist / 1000);
+                    currentMaxLeds = Calculators.Calculator.calcMaxLeds(cable, wFromLed / 1000, wBackToLed, ledUsage, startDist / 1000);
                 }
 
 
