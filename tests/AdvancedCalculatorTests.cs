@@ -27,6 +27,14 @@ namespace dratevex.Tests
 
         static string[] Rows(MaxLedsList maxLeds) => maxLeds.Select(m => m.lblTextUp + " " + m.lblTextDown).ToArray();
 
+        /// <summary>Shows the table page and returns its rows, header first.</summary>
+        static IList<StandTableObj> ShowTable(AdvancedCalculationViewModel vm)
+        {
+            vm.ShowTable.Execute(null);
+            var table = Assert.IsType<TableAdvancedPage>(Host.Navigation.CurrentPage);
+            return (IList<StandTableObj>)table.FindByName<CollectionView>("AdvTblCol").ItemsSource;
+        }
+
         [Fact]
         public void PickingValuesRecalculatesMaxLeds()
         {
@@ -70,8 +78,7 @@ namespace dratevex.Tests
             Assert.Equal("8", vm.MaxLeds[2].lblTextDown);
 
             // The table reads the custom "30 V" as the page does, at each of the page's distances.
-            vm.ShowTable.Execute(null);
-            var rows = (IList<StandTableObj>)Host.Navigation.CurrentPage.FindByName<CollectionView>("AdvTblCol").ItemsSource;
+            var rows = ShowTable(vm);
             Assert.All(vm.MaxLeds.Skip(1), m => Assert.Equal(m.lblTextDown, rows.Single(r => r.Up == m.lblTextUp).Down));
         }
 
@@ -79,10 +86,7 @@ namespace dratevex.Tests
         public void TableMarksTheChosenDistance()
         {
             var (vm, _) = Open();
-            vm.ShowTable.Execute(null);
-            var table = Assert.IsType<TableAdvancedPage>(Host.Navigation.CurrentPage);
-
-            var rows = (IList<StandTableObj>)table.FindByName<CollectionView>("AdvTblCol").ItemsSource;
+            var rows = ShowTable(vm);
             Assert.Equal(Enumerable.Range(20, 21).Select(d => d + "m 7"), rows.Skip(1).Select(r => r.Up + " " + r.Down));
             var green = rows.Where(r => r.backClr == Color.FromHex("#ccffde"));
             Assert.Equal("30m", Assert.Single(green).Up);
