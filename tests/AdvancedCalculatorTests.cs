@@ -113,7 +113,7 @@ namespace dratevex.Tests
 
             // 0.7 × 190 × 0.05 × 2 = 13.3 V over 50 m.
             Assert.Equal("At cable length 50m driver Voltage needs to be 37.3V", vm.calc.performCustomCalculation("24", "50", "700"));
-            Assert.Equal(("190 Ω/km", "0.5 A", "13.3", "50m"), (vm.calc.resistance_value, vm.calc.max_current_value, vm.calc.voltage_drop_value, vm.calc.voltage_drop_distance_value));
+            Assert.Equal(("190 Ω/km", "0.5 A", "13.3V", "50m"), (vm.calc.resistance_value, vm.calc.max_current_value, vm.calc.voltage_drop_value, vm.calc.voltage_drop_distance_value));
         }
     }
 }

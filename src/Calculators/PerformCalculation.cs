@@ -127,7 +127,7 @@ namespace dratevex.Calculators
             voltage_drop_distance_value = distance_distance_str;
             double voltage_drop_round = (Math.Round(voltage_drop * 100)) / 100;
             string voltage_drop_round_str = voltage_drop_round.ToString();
-            voltage_drop_value = voltage_drop_round_str;
+            voltage_drop_value = voltage_drop_round_str + "V";
             double driver_voltage = fixture_voltage_double + voltage_drop;
             CustomResult = $"At cable length " + (int)Math.Round(cable_length_km_double * 1000);
             CustomResult = CustomResult + "m" + $" driver Voltage needs to be " + (Math.Round(driver_voltage * 100) / 100 + "V");

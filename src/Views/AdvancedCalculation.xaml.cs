@@ -117,6 +117,12 @@ namespace dratevex.Views
                     CableStack.Orientation = StackOrientation.Vertical;
                     ButtonStack.Orientation = StackOrientation.Vertical;
 
+                    // Undoes the landscape sizes: back to the XAML's widths and the Frame's padding.
+                    MaxLedStack.WidthRequest = -1;
+                    CableFrame.Padding = 20;
+                    AdvancedCollection.WidthRequest = 310;
+                    CableFrame.WidthRequest = -1;
+
                     if (Device.RuntimePlatform == "UWP")
                     {
                         AdvancedCollection.WidthRequest = 500;

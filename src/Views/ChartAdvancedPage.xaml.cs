@@ -101,10 +101,10 @@ namespace dratevex.Views
                 // Reading index 1 and the middle index needs at least two rows. With fewer rows
                 // the indexer throws, and the exception ends up in the catch below.
                 double min1 = Convert.ToDouble(Regex.Replace(maxLeds[1].lblTextUp, "[^\\d]", string.Empty));
-                double minMiddle = Convert.ToDouble(Regex.Replace(maxLeds[maxLeds.Count / 2 + 1].lblTextUp, "[^\\d]", string.Empty));
+                double minMiddle = Convert.ToDouble(Regex.Replace(maxLeds[maxLeds.Count / 2].lblTextUp, "[^\\d]", string.Empty));
                 double max1 = Convert.ToDouble(Regex.Replace(maxLeds[maxLeds.Count - 1].lblTextUp, "[^\\d]", string.Empty));
                 double min2 = Convert.ToDouble(Regex.Replace(maxLeds[1].lblTextDown, "[^\\d]", string.Empty));
-                double minMiddle2 = Convert.ToDouble(Regex.Replace(maxLeds[maxLeds.Count / 2 + 1].lblTextDown, "[^\\d]", string.Empty));
+                double minMiddle2 = Convert.ToDouble(Regex.Replace(maxLeds[maxLeds.Count / 2].lblTextDown, "[^\\d]", string.Empty));
                 double max2 = Convert.ToDouble(Regex.Replace(maxLeds[maxLeds.Count - 1].lblTextDown, "[^\\d]", string.Empty));
 
                 // The step splits the range between the first row's and the last row's upper label

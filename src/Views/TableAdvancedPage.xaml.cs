@@ -99,9 +99,9 @@ namespace dratevex.Views
                     // either colour.
                     if ((i % 2) == 0)
                     {
-                        // This is an exact double comparison, so a row is green only when the
-                        // running distance sum equals midDist exactly.
-                        if (startDist == midDist)
+                        // A row is green when its distance lies within half a step of midDist, so
+                        // a chosen distance between two rows marks the nearer one.
+                        if (Math.Abs(startDist - midDist) < interceptIncrement / 2)
                         {
                             _advTableObjs.Add(new StandTableObj
                             {
@@ -133,7 +133,7 @@ namespace dratevex.Views
                     }
                     else
                     {
-                        if (startDist == midDist)
+                        if (Math.Abs(startDist - midDist) < interceptIncrement / 2)
                         {
                             _advTableObjs.Add(new StandTableObj
                             {
