@@ -103,17 +103,5 @@ namespace dratevex.Tests
             Assert.Equal(Enumerable.Range(20, 21).Select(d => (double)d), points.Select(p => p.X));
             Assert.All(points, p => Assert.Equal(7, p.Y));
         }
-
-        [Fact]
-        public void CustomCalculationUsesTheChosenCable()
-        {
-            var page = Host.Open<StandardCalculation>("StandCal");
-            var vm = (StandardCalculationViewModel)page.BindingContext;
-            Host.Realize(page.FindByName<CollectionView>("StandardCollection"), vm.standardCol[0]).SelectedIndex = 13;
-
-            // 0.7 × 190 × 0.05 × 2 = 13.3 V over 50 m.
-            Assert.Equal("At cable length 50m driver Voltage needs to be 37.3V", vm.calc.performCustomCalculation("24", "50", "700"));
-            Assert.Equal(("190 Ω/km", "0.5 A", "13.3V", "50m"), (vm.calc.resistance_value, vm.calc.max_current_value, vm.calc.voltage_drop_value, vm.calc.voltage_drop_distance_value));
-        }
     }
 }

@@ -114,6 +114,17 @@ namespace dratevex.Tests
             Assert.Equal((12, 12.036372), (points[0].Y, System.Math.Round(points[20].Y, 6)));
         }
 
+        [Fact]
+        public void CustomCalculationUsesTheChosenCable()
+        {
+            var (vm, pickers) = Open();
+            pickers[0].SelectedIndex = 13;
+
+            // 0.7 × 190 × 0.05 × 2 = 13.3 V over 50 m.
+            Assert.Equal("At cable length 50m driver Voltage needs to be 37.3V", vm.calc.performCustomCalculation("24", "50", "700"));
+            Assert.Equal(("190 Ω/km", "0.5 A", "13.3V", "50m"), (vm.calc.resistance_value, vm.calc.max_current_value, vm.calc.voltage_drop_value, vm.calc.voltage_drop_distance_value));
+        }
+
         static IEnumerable<int> Green(IList<StandTableObj> rows) =>
             Enumerable.Range(0, rows.Count).Where(i => rows[i].backClr == Color.FromHex("#ccffde"));
     }
