@@ -16,13 +16,13 @@ namespace dratevex.Calculators
     {
 
         public int Cable_AWG_Diameter_Picker { get; set; }
-        public string Ficture_Voltage_Picker { get; set; }
+        public string Fixture_Voltage_Picker { get; set; }
         public string Distance_Picker { get; set; }
         public string LED_Forward_Current_Picker { get; set; }
         public string F_Current_Range_Picker { get; set; }
         public string forVoltage { get; set; }
         public string driverVoltage { get; set; }
-        private const int FICTURE_VOLTAGE_CUSTOM_ELEMENT = 5;
+        private const int FIXTURE_VOLTAGE_CUSTOM_ELEMENT = 5;
         private const int DISTANCE_CUSTOM_ELEMENT = 5;
         private const int LED_FORWARD_CURRENT_CUSTOM_ELEMENT = 7;
 
@@ -48,17 +48,17 @@ namespace dratevex.Calculators
             int awg_size_picker = Cable_AWG_Diameter_Picker;
             // Every non-digit is removed, so "12V" parses as 12. Text with no digits leaves an
             // empty string, and Double.Parse then throws FormatException.
-            string ficture_voltage_picker_number_only = Regex.Replace(Ficture_Voltage_Picker, "[^\\d]", string.Empty);
+            string fixture_voltage_picker_number_only = Regex.Replace(Fixture_Voltage_Picker, "[^\\d]", string.Empty);
             string distance_picker_number_only = Regex.Replace(Distance_Picker, "[^\\d]", string.Empty);
             string led_forward_current_picker_number_only = Regex.Replace(LED_Forward_Current_Picker, "[^\\d]", string.Empty);
-            string led_current_range_picker_first_number_only = Regex.Replace(Regex.Replace(F_Current_Range_Picker, "[^\\d]", string.Empty),"[^\\d]",string.Empty);
+            string led_current_range_picker_number_only = Regex.Replace(F_Current_Range_Picker, "[^\\d]", string.Empty);
             cable = new Cable(awg_size_picker);
-            double fixture_voltage_double = Double.Parse(ficture_voltage_picker_number_only);
+            double fixture_voltage_double = Double.Parse(fixture_voltage_picker_number_only);
             // Picker metres become kilometres for calcVoltDrop, e.g. 30 → 0.03.
             double cable_length_km_double = (Double.Parse(distance_picker_number_only)) / 1000;
-            // Despite the _ma suffix the value is in amps: 350 mA → 0.35.
-            double led_forward_current_double_ma = (Double.Parse(led_forward_current_picker_number_only)) / 1000;
-            double led_current_range_double = (Double.Parse(led_current_range_picker_first_number_only)) / 1000;
+            // Milliamps become amps: 350 mA → 0.35.
+            double led_forward_current_double_A = (Double.Parse(led_forward_current_picker_number_only)) / 1000;
+            double led_current_range_double = (Double.Parse(led_current_range_picker_number_only)) / 1000;
             double resistance = cable.getResistance();
             string res_str = resistance.ToString();
             res_str = res_str + " Ω/km";
@@ -66,7 +66,7 @@ namespace dratevex.Calculators
 
             // Colour name for the max current label: "Red" once the LED current reaches or exceeds
             // the cable limit, otherwise "Black".
-            if (led_forward_current_double_ma >= cable.getMaxCurrent())
+            if (led_forward_current_double_A >= cable.getMaxCurrent())
             {
                 max_current_title = "Red";
             } else
@@ -78,7 +78,7 @@ namespace dratevex.Calculators
             max_current_str = max_current_str + " A";
             max_current_value = max_current_str;
 
-            var voltage_drop = Calculator.calcVoltDrop(cable, led_forward_current_double_ma, cable_length_km_double);
+            var voltage_drop = Calculator.calcVoltDrop(cable, led_forward_current_double_A, cable_length_km_double);
             int distance_distance_int = (int)Math.Round(cable_length_km_double * 1000);
             string distance_distance_string = distance_distance_int.ToString();
             distance_distance_string = distance_distance_string + "m";
@@ -100,27 +100,23 @@ namespace dratevex.Calculators
         /// Takes text that is already numeric (volts, metres, mA) and relies on the cable built by
         /// an earlier call. With no earlier call, cable is null and this throws.
         /// </summary>
-        public string performCustomCalculation(string customValueParameter1, string customValueParameter2, string customValueParameter3)
+        public string performCustomCalculation(string fixture_voltage_picker_number_only, string distance_picker_number_only, string led_forward_current_picker_number_only)
         {
-            string ficture_voltage_picker_number_only = customValueParameter1;
-            string distance_picker_number_only = customValueParameter2;
-            string led_forward_current_picker_number_only = customValueParameter3;
-            double fixture_voltage_double = Double.Parse(ficture_voltage_picker_number_only);
+            double fixture_voltage_double = Double.Parse(fixture_voltage_picker_number_only);
             double cable_length_km_double = (Double.Parse(distance_picker_number_only)) / 1000;
-            double led_forward_current_double_ma = (Double.Parse(led_forward_current_picker_number_only)) / 1000;
+            double led_forward_current_double_A = (Double.Parse(led_forward_current_picker_number_only)) / 1000;
             double resistance = cable.getResistance();
             string res_str = resistance.ToString();
             res_str = res_str + " Ω/km";
             resistance_value = res_str;
-            double led_current_range_double = led_forward_current_double_ma;
+            double led_current_range_double = led_forward_current_double_A;
 
-            cable.getMaxCurrent();
             double max_current = cable.getMaxCurrent();
             string max_current_str = max_current.ToString();
             max_current_str = max_current_str + " A";
             max_current_value = max_current_str;
 
-            var voltage_drop = Calculator.calcVoltDrop(cable, led_forward_current_double_ma, cable_length_km_double);
+            var voltage_drop = Calculator.calcVoltDrop(cable, led_forward_current_double_A, cable_length_km_double);
             int distance_distance_int = (int)Math.Round(cable_length_km_double * 1000);
             string distance_distance_str = distance_distance_int.ToString();
             distance_distance_str = distance_distance_str + "m";
@@ -163,27 +159,27 @@ namespace dratevex.Calculators
             double cable_length_km_double = 0.0;
             // Only the unit letters are stripped here, so the picker text must be a plain number
             // plus "m", "V" or "mA"; "30m" → 30.
-            string distance_distance_int = Distance_Picker.Replace("m", "");
-            cable_length_km_double = (Double.Parse(distance_distance_int)) / 1000;
+            string distance_number_only = Distance_Picker.Replace("m", "");
+            cable_length_km_double = (Double.Parse(distance_number_only)) / 1000;
             // The ± range is treated as metres either side of the chosen distance; "±10m" → 10.
-            string led_current_range_picker_first_number = F_Current_Range_Picker.Replace("±", "").Replace("m", "");
-            double led_current_range_double_A = (Double.Parse(led_current_range_picker_first_number)) / 1000;
+            string distance_range_number_only = F_Current_Range_Picker.Replace("±", "").Replace("m", "");
+            double distance_range_km_double = (Double.Parse(distance_range_number_only)) / 1000;
 
             string MaxLedsForKmInput = Convert.ToString(Calculator.calcMaxLeds(cable, led_forward_current_double_A, supplied_voltage, forvoltage, cable_length_km_double));
 
             // Upper end of the table is distance plus range, e.g. 30 m + 10 m → 0.04 km.
-            string MaxLedsForUpperLimit = Convert.ToString(Calculator.calcMaxLeds(cable, led_forward_current_double_A, supplied_voltage, forvoltage, (Convert.ToDouble(led_current_range_picker_first_number) + Convert.ToDouble(distance_distance_int.Trim())) / 1000));
+            string MaxLedsForUpperLimit = Convert.ToString(Calculator.calcMaxLeds(cable, led_forward_current_double_A, supplied_voltage, forvoltage, (Convert.ToDouble(distance_range_number_only) + Convert.ToDouble(distance_number_only.Trim())) / 1000));
 
 
             // Lower end is clamped at 0 so no negative length reaches calcMaxLeds: 5 m with ±10 m
             // gives 0, not −5.
-            double PickerToDropdown = Convert.ToDouble(distance_distance_int.Trim()) - Convert.ToDouble(led_current_range_picker_first_number);
-            if (PickerToDropdown < 0)
+            double minDistance = Convert.ToDouble(distance_number_only.Trim()) - Convert.ToDouble(distance_range_number_only);
+            if (minDistance < 0)
             {
-                PickerToDropdown = 0;
+                minDistance = 0;
             }
 
-            string maxLedsForMinPos = Convert.ToString(Calculator.calcMaxLeds(cable, led_forward_current_double_A, supplied_voltage, forvoltage, (PickerToDropdown) / 1000));
+            string maxLedsForMinPos = Convert.ToString(Calculator.calcMaxLeds(cable, led_forward_current_double_A, supplied_voltage, forvoltage, (minDistance) / 1000));
 
             // The same list instance is emptied and refilled on every call, so anyone holding
             // maxLed sees the new rows.
@@ -191,9 +187,9 @@ namespace dratevex.Calculators
 
             // Quarter steps between each end and the chosen distance. For 30 m ±10 m the step is
             // 2.5 m, giving rows at 22.5, 25, 27.5 and 32.5, 35, 37.5.
-            double RangeBetweenMinToPicker = ((cable_length_km_double * 1000) - (PickerToDropdown)) / 4;
+            double RangeBetweenMinToPicker = ((cable_length_km_double * 1000) - (minDistance)) / 4;
             // Convert.ToInt32 needs whole-number text here; "30.5" throws FormatException.
-            double RangeBetweenPickerToMax = ((Convert.ToInt32(led_current_range_picker_first_number)) + Convert.ToInt32(distance_distance_int.Trim()) - (cable_length_km_double * 1000)) / 4;
+            double RangeBetweenPickerToMax = ((Convert.ToInt32(distance_range_number_only)) + Convert.ToInt32(distance_number_only.Trim()) - (cable_length_km_double * 1000)) / 4;
 
             // Phones get a header plus three rows (lower end, chosen, upper end). Other idioms add
             // three evenly spaced rows on each side, for ten entries in all.
@@ -201,24 +197,24 @@ namespace dratevex.Calculators
             {
                 maxLed.Add(new MaxLedObj() { lblTextUp = "Distance", lblTextDown = "No of Leds", FontAttUp = FontAttributes.Bold, FontAttDown = FontAttributes.Bold, FontSize = Device.GetNamedSize(NamedSize.Small, typeof(Label)) });
 
-                maxLed.Add(new MaxLedObj() { lblTextUp = Convert.ToString(PickerToDropdown) + "m", lblTextDown = maxLedsForMinPos, FontAttUp = FontAttributes.None, FontAttDown = FontAttributes.None, FontSize = Device.GetNamedSize(NamedSize.Micro, typeof(Label)) - 2 });
+                maxLed.Add(new MaxLedObj() { lblTextUp = Convert.ToString(minDistance) + "m", lblTextDown = maxLedsForMinPos, FontAttUp = FontAttributes.None, FontAttDown = FontAttributes.None, FontSize = Device.GetNamedSize(NamedSize.Micro, typeof(Label)) - 2 });
 
                 // The chosen distance row is bold and two points larger than the other rows.
                 maxLed.Add(new MaxLedObj() { lblTextUp = Distance_Picker, lblTextDown = MaxLedsForKmInput, FontAttUp = FontAttributes.Bold, FontAttDown = FontAttributes.None, FontSize = Device.GetNamedSize(NamedSize.Micro, typeof(Label)) + 2 });
 
-                maxLed.Add(new MaxLedObj() { lblTextUp = (Convert.ToInt32(led_current_range_picker_first_number) + Convert.ToInt32(distance_distance_int.Trim())) + "m", lblTextDown = MaxLedsForUpperLimit, FontAttUp = FontAttributes.None, FontAttDown = FontAttributes.None, FontSize = Device.GetNamedSize(NamedSize.Micro, typeof(Label)) - 2 });
+                maxLed.Add(new MaxLedObj() { lblTextUp = (Convert.ToInt32(distance_range_number_only) + Convert.ToInt32(distance_number_only.Trim())) + "m", lblTextDown = MaxLedsForUpperLimit, FontAttUp = FontAttributes.None, FontAttDown = FontAttributes.None, FontSize = Device.GetNamedSize(NamedSize.Micro, typeof(Label)) - 2 });
             }
             else
             {
                 maxLed.Add(new MaxLedObj() { lblTextUp = "Distance", lblTextDown = "No of Leds", FontAttUp = FontAttributes.Bold, FontAttDown = FontAttributes.Bold, FontSize = Device.GetNamedSize(NamedSize.Small, typeof(Label)) });
 
-                maxLed.Add(new MaxLedObj() { lblTextUp = Convert.ToString(PickerToDropdown) + "m", lblTextDown = maxLedsForMinPos, FontAttUp = FontAttributes.None, FontAttDown = FontAttributes.None, FontSize = Device.GetNamedSize(NamedSize.Micro, typeof(Label)) - 2 });
+                maxLed.Add(new MaxLedObj() { lblTextUp = Convert.ToString(minDistance) + "m", lblTextDown = maxLedsForMinPos, FontAttUp = FontAttributes.None, FontAttDown = FontAttributes.None, FontSize = Device.GetNamedSize(NamedSize.Micro, typeof(Label)) - 2 });
 
                 // i runs from 1 to 3 only, since steps 0 and 4 would repeat the lower-end and
                 // chosen rows.
                 for (int i = 1; i < 4; i++)
                 {
-                    maxLed.Add(new MaxLedObj() { lblTextUp = (PickerToDropdown + RangeBetweenMinToPicker * i).ToString("0.0") + "m", lblTextDown = Calculator.calcMaxLeds(cable, led_forward_current_double_A, supplied_voltage, forvoltage, (PickerToDropdown + RangeBetweenMinToPicker * i) / 1000).ToString(), FontAttUp = FontAttributes.None, FontAttDown = FontAttributes.None, FontSize = Device.GetNamedSize(NamedSize.Micro, typeof(Label)) - 2 });
+                    maxLed.Add(new MaxLedObj() { lblTextUp = (minDistance + RangeBetweenMinToPicker * i).ToString("0.0") + "m", lblTextDown = Calculator.calcMaxLeds(cable, led_forward_current_double_A, supplied_voltage, forvoltage, (minDistance + RangeBetweenMinToPicker * i) / 1000).ToString(), FontAttUp = FontAttributes.None, FontAttDown = FontAttributes.None, FontSize = Device.GetNamedSize(NamedSize.Micro, typeof(Label)) - 2 });
                 }
 
                 maxLed.Add(new MaxLedObj() { lblTextUp = Distance_Picker, lblTextDown = MaxLedsForKmInput, FontAttUp = FontAttributes.Bold, FontAttDown = FontAttributes.None, FontSize = Device.GetNamedSize(NamedSize.Micro, typeof(Label)) + 2 });
@@ -230,7 +226,7 @@ namespace dratevex.Calculators
                     maxLed.Add(new MaxLedObj() { lblTextUp = (((cable_length_km_double * 1000) + (RangeBetweenPickerToMax * i))).ToString("0.0") + "m", lblTextDown = Calculator.calcMaxLeds(cable, led_forward_current_double_A, supplied_voltage, forvoltage, (((cable_length_km_double * 1000) + (RangeBetweenPickerToMax * i))) / 1000).ToString(), FontAttUp = FontAttributes.None, FontAttDown = FontAttributes.None, FontSize = Device.GetNamedSize(NamedSize.Micro, typeof(Label)) - 2 });
                 }
 
-                maxLed.Add(new MaxLedObj() { lblTextUp = (Convert.ToInt32(led_current_range_picker_first_number) + Convert.ToInt32(distance_distance_int.Trim())) + "m", lblTextDown = MaxLedsForUpperLimit, FontAttUp = FontAttributes.None, FontAttDown = FontAttributes.None, FontSize = Device.GetNamedSize(NamedSize.Micro, typeof(Label)) - 2 });
+                maxLed.Add(new MaxLedObj() { lblTextUp = (Convert.ToInt32(distance_range_number_only) + Convert.ToInt32(distance_number_only.Trim())) + "m", lblTextDown = MaxLedsForUpperLimit, FontAttUp = FontAttributes.None, FontAttDown = FontAttributes.None, FontSize = Device.GetNamedSize(NamedSize.Micro, typeof(Label)) - 2 });
             }
 
             return maxLed;

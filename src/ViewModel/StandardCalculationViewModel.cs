@@ -114,7 +114,7 @@ namespace dratevex.ViewModel
             // standardCol is read by position: gauge (as index), fixture voltage, distance,
             // forward current, current range. At least five rows are needed.
             calc.Cable_AWG_Diameter_Picker = standardCol[0].pickerIndex;
-            calc.Ficture_Voltage_Picker = standardCol[1].PickerSelected;
+            calc.Fixture_Voltage_Picker = standardCol[1].PickerSelected;
             calc.Distance_Picker = standardCol[2].PickerSelected;
             calc.LED_Forward_Current_Picker = standardCol[3].PickerSelected;
             calc.F_Current_Range_Picker = standardCol[4].PickerSelected;
