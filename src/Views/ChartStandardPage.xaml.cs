@@ -58,7 +58,7 @@ namespace dratevex.Views
 
             plotModel = new PlotModel();
           
-            var ax = new LinearAxis
+            var voltageAxis = new LinearAxis
             {
                 Title = "Voltage (V)",
                 Position = AxisPosition.Left,
@@ -69,7 +69,7 @@ namespace dratevex.Views
                 IsZoomEnabled = false
             };
           
-            var ax2 = new LinearAxis
+            var currentAxis = new LinearAxis
             {
                 Title = "Current (mA)",
                 Position = AxisPosition.Bottom,
@@ -82,7 +82,7 @@ namespace dratevex.Views
 
             try
             {
-                var lineSeries1 = new LineSeries()
+                var series = new LineSeries()
                 {
                     StrokeThickness = 3,
                     MarkerFill = OxyColors.DarkRed,
@@ -94,8 +94,8 @@ namespace dratevex.Views
                     BrokenLineColor = OxyColors.LightCyan,
                 };
 
-                double cableResistance = Convert.ToDouble(Regex.Replace(standardCol[3].PickerSelected, "[^\\d]", string.Empty));
-                double cableCurrent = Convert.ToDouble(Regex.Replace(standardCol[4].PickerSelected, "[^\\d]", string.Empty));
+                double fixtureCurrent = Convert.ToDouble(Regex.Replace(standardCol[3].PickerSelected, "[^\\d]", string.Empty));
+                double currentRange = Convert.ToDouble(Regex.Replace(standardCol[4].PickerSelected, "[^\\d]", string.Empty));
               
                 double supplyV = Convert.ToDouble(Regex.Replace(standardCol[1].PickerSelected, "[^\\d]", string.Empty));
                 Cable cable = new Cable(standardCol[0].pickerIndex);
@@ -104,12 +104,11 @@ namespace dratevex.Views
                 // The step splits the sum of the two picked values (each divided by 1000) into 20
                 // equal parts, so points run from 0 to 20 steps; e.g. picks of 500 and 1500 give 2
                 // / 20 = 0.1 per step.
-                double step = ((cableResistance/1000) + (cableCurrent/1000)) / 20;
+                double step = ((fixtureCurrent/1000) + (currentRange/1000)) / 20;
 
                 // The minimum is the voltage at zero load, the first point of the series.
-                ax.Minimum = supplyV + Calculator.calcVoltDrop(cable, 0, cableLength);
+                voltageAxis.Minimum = supplyV + Calculator.calcVoltDrop(cable, 0, cableLength);
 
-                Calculator.calcVoltDrop(cable, 0.0, cableLength);
                 for (int i = 0; i <= 20; i++)
                 {
                     var voltage = supplyV + Calculator.calcVoltDrop(cable, step * i, cableLength);
@@ -117,23 +116,23 @@ namespace dratevex.Views
                     {
                         // The maximum is taken one step past the last plotted point, so the final
                         // point sits inside the axis rather than on its edge.
-                        ax.Maximum = supplyV + Calculator.calcVoltDrop(cable, step * 21, cableLength);
+                        voltageAxis.Maximum = supplyV + Calculator.calcVoltDrop(cable, step * 21, cableLength);
                     }
                     // Inserts an extra point at the picked value when it falls strictly between
                     // the previous and current step, keeping the series in ascending order; a
                     // value exactly on a step gets no extra point.
-                    if(cableResistance < step * i * 1000 && cableResistance > (step * (i-1) * 1000))
+                    if(fixtureCurrent < step * i * 1000 && fixtureCurrent > (step * (i-1) * 1000))
                     {
-                        lineSeries1.Points.Add(new DataPoint(cableResistance, supplyV + Calculator.calcVoltDrop(cable, cableResistance / 1000, cableLength)));
+                        series.Points.Add(new DataPoint(fixtureCurrent, supplyV + Calculator.calcVoltDrop(cable, fixtureCurrent / 1000, cableLength)));
                     }
-                    lineSeries1.Points.Add(new DataPoint(step * i * 1000, voltage));
+                    series.Points.Add(new DataPoint(step * i * 1000, voltage));
 
 
                 }
 
-                plotModel.Series.Add(lineSeries1);
-                plotModel.Axes.Add(ax);
-                plotModel.Axes.Add(ax2);
+                plotModel.Series.Add(series);
+                plotModel.Axes.Add(voltageAxis);
+                plotModel.Axes.Add(currentAxis);
                 plotModel.PlotAreaBorderThickness = new OxyThickness(3, 3, 3, 3);
 
                 plotmodel.Model = plotModel;

@@ -75,7 +75,7 @@ namespace dratevex.Views
             // instead of crashing.
             try
             {
-                var model = new LineSeries()
+                var series = new LineSeries()
                 {
                     StrokeThickness = 3,
                     MarkerFill = OxyColors.DarkRed,
@@ -87,8 +87,8 @@ namespace dratevex.Views
                     BrokenLineColor = OxyColors.LightCyan,
                 };
 
-                double tempM = System.Convert.ToDouble(Regex.Replace(standardCol[3].PickerSelected, "[^\\d]", string.Empty));
-                double tempN = System.Convert.ToDouble(Regex.Replace(standardCol[4].PickerSelected, "[^\\d]", string.Empty));
+                double fixtureCurrent = System.Convert.ToDouble(Regex.Replace(standardCol[3].PickerSelected, "[^\\d]", string.Empty));
+                double currentRange = System.Convert.ToDouble(Regex.Replace(standardCol[4].PickerSelected, "[^\\d]", string.Empty));
                 double supplyV = System.Convert.ToDouble(Regex.Replace(standardCol[1].PickerSelected, "[^\\d]", string.Empty));
 
                 //Create cable, then calculate voltage drop
@@ -112,10 +112,10 @@ namespace dratevex.Views
                 {
                     // X stays in metres while the distance passed to calcVoltDrop is divided by
                     // 1000, matching the full-run call above.
-                    model.Points.Add(new DataPoint(distanceSplit * i, Calculator.calcVoltDrop(cable, (tempM/1000), (distanceSplit * i) / 1000) + supplyV));
+                    series.Points.Add(new DataPoint(distanceSplit * i, Calculator.calcVoltDrop(cable, (fixtureCurrent/1000), (distanceSplit * i) / 1000) + supplyV));
                 }
 
-                plotModel.Series.Add(model);
+                plotModel.Series.Add(series);
 
                 plotModel.Axes.Add(voltageYAxis);
                 plotModel.Axes.Add(distanceXAxis);
