@@ -48,10 +48,7 @@ namespace dratevex.Views
             // A fresh model is built on every call, so redrawing after a resize never stacks extra
             // series or axes onto the previous one.
             plotModel = new PlotModel();
-            // The variable names are swapped relative to where the axes sit. "x" is placed on the
-            // left and holds the LED count, while "y" is placed along the bottom and holds
-            // distance.
-            LinearAxis x = new LinearAxis
+            LinearAxis ledsAxis = new LinearAxis
             {
                 Title = "Max Number of Leds",
                 Position = AxisPosition.Left,
@@ -61,7 +58,7 @@ namespace dratevex.Views
                 IsPanEnabled = false,
                 IsZoomEnabled = false
             };
-            LinearAxis y = new LinearAxis
+            LinearAxis distanceAxis = new LinearAxis
             {
                 Title = "Distance (m)",
                 Position = AxisPosition.Bottom,
@@ -74,7 +71,7 @@ namespace dratevex.Views
             try
             {
 
-                LineSeries series1 = new LineSeries
+                LineSeries series = new LineSeries
                 {
                     StrokeThickness = 3,
                     MarkerFill = OxyColors.DarkRed,
@@ -87,42 +84,42 @@ namespace dratevex.Views
                 };
 
                 // The indices into advancedList follow the order of the calculation inputs: cable,
-                // voltage, brightness, voltage drop, and then the two max values.
+                // forward current, forward voltage, driver voltage, distance and distance range.
                 Cable cable = new Cable(advancedList[0].pickerIndex);
 
 
 
-                double volt = Convert.ToDouble(Regex.Replace(advancedList[1].PickerSelected, "[^\\d]", string.Empty));
-                double volt_drop = Convert.ToDouble(Regex.Replace(advancedList[3].PickerSelected, "[^\\d.]", string.Empty));
-                double brightness = Convert.ToDouble(Regex.Replace(advancedList[2].PickerSelected, "[^\\d.]", string.Empty));
-                double maxTotalValue = Convert.ToDouble(Regex.Replace(advancedList[4].PickerSelected, "[^\\d]", string.Empty));
-                double maxSegmentValue = Convert.ToDouble(Regex.Replace(advancedList[5].PickerSelected, "[^\\d]", string.Empty));
+                double forwardCurrent = Convert.ToDouble(Regex.Replace(advancedList[1].PickerSelected, "[^\\d]", string.Empty));
+                double driverVoltage = Convert.ToDouble(Regex.Replace(advancedList[3].PickerSelected, "[^\\d.]", string.Empty));
+                double forwardVoltage = Convert.ToDouble(Regex.Replace(advancedList[2].PickerSelected, "[^\\d.]", string.Empty));
+                double distance = Convert.ToDouble(Regex.Replace(advancedList[4].PickerSelected, "[^\\d]", string.Empty));
+                double distanceRange = Convert.ToDouble(Regex.Replace(advancedList[5].PickerSelected, "[^\\d]", string.Empty));
 
                 // Reading index 1 and the middle index needs at least two rows. With fewer rows
                 // the indexer throws, and the exception ends up in the catch below.
-                double min1 = Convert.ToDouble(Regex.Replace(maxLeds[1].lblTextUp, "[^\\d]", string.Empty));
-                double minMiddle = Convert.ToDouble(Regex.Replace(maxLeds[maxLeds.Count / 2].lblTextUp, "[^\\d]", string.Empty));
-                double max1 = Convert.ToDouble(Regex.Replace(maxLeds[maxLeds.Count - 1].lblTextUp, "[^\\d]", string.Empty));
-                double min2 = Convert.ToDouble(Regex.Replace(maxLeds[1].lblTextDown, "[^\\d]", string.Empty));
-                double minMiddle2 = Convert.ToDouble(Regex.Replace(maxLeds[maxLeds.Count / 2].lblTextDown, "[^\\d]", string.Empty));
-                double max2 = Convert.ToDouble(Regex.Replace(maxLeds[maxLeds.Count - 1].lblTextDown, "[^\\d]", string.Empty));
+                double startDist = Convert.ToDouble(Regex.Replace(maxLeds[1].lblTextUp, "[^\\d]", string.Empty));
+                double midDist = Convert.ToDouble(Regex.Replace(maxLeds[maxLeds.Count / 2].lblTextUp, "[^\\d]", string.Empty));
+                double endDist = Convert.ToDouble(Regex.Replace(maxLeds[maxLeds.Count - 1].lblTextUp, "[^\\d]", string.Empty));
+                double startLeds = Convert.ToDouble(Regex.Replace(maxLeds[1].lblTextDown, "[^\\d]", string.Empty));
+                double midLeds = Convert.ToDouble(Regex.Replace(maxLeds[maxLeds.Count / 2].lblTextDown, "[^\\d]", string.Empty));
+                double endLeds = Convert.ToDouble(Regex.Replace(maxLeds[maxLeds.Count - 1].lblTextDown, "[^\\d]", string.Empty));
 
                 // The step splits the range between the first row's and the last row's upper label
                 // into 20 equal parts. For example, a min of 10 and a max of 110 give a step of 5.
-                double size = (max1 - min1) / 20;
+                double step = (endDist - startDist) / 20;
 
                 // The bound is inclusive, so the loop adds 21 points and the last one falls
-                // exactly on max1.
+                // exactly on endDist.
                 for (int i = 0; i <= 20; i++)
                 {
                     // Each point's X is a distance in metres. The divisions by 1000 turn milliamps
                     // into amps and metres into kilometres; the two voltages are read as numbers.
                     // For example, "350 mA" gives 0.35 and "3.20V" or a custom "3.4 V" stay 3.2 and 3.4.
-                    series1.Points.Add(new DataPoint(min1 + size * i, Calculator.calcMaxLeds(cable, volt / 1000, volt_drop, brightness, (min1 + size * i) / 1000)));
+                    series.Points.Add(new DataPoint(startDist + step * i, Calculator.calcMaxLeds(cable, forwardCurrent / 1000, driverVoltage, forwardVoltage, (startDist + step * i) / 1000)));
                 }
-                plotModel.Series.Add(series1);
-                plotModel.Axes.Add(x);
-                plotModel.Axes.Add(y);
+                plotModel.Series.Add(series);
+                plotModel.Axes.Add(ledsAxis);
+                plotModel.Axes.Add(distanceAxis);
                 plotModel.PlotAreaBorderThickness = new OxyThickness(3, 3, 3, 3);
                 plotmodel.Model = plotModel;
             }

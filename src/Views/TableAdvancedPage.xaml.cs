@@ -73,17 +73,17 @@ namespace dratevex.Views
 
                 // Twenty steps across 21 rows put the last row on endDist. For example, start 10
                 // and end 110 give a step of 5, so the rows read 10, 15 and so on up to 110.
-                double interceptIncrement = (endDist - startDist) / 20;
+                double distanceStep = (endDist - startDist) / 20;
                 double widthIncrement = (width - 30) / 20;
 
 
                 // selections
                 Cable cable = new Cable(advancedList[0].pickerIndex);
                 // Entries 0 to 4 must all be present. Note that index 3 is read before index 2.
-                double wFromLed = Convert.ToDouble(Regex.Replace(advancedList[1].PickerSelected, "[^\\d]", ""));
-                double wBackToLed = Convert.ToDouble(Regex.Replace(advancedList[3].PickerSelected, "[^\\d.]", ""));
-                double ledUsage = Convert.ToDouble(Regex.Replace(advancedList[2].PickerSelected, "[^\\d.]", ""));
-                double dsaQty = Convert.ToDouble(Regex.Replace(advancedList[4].PickerSelected, "[^\\d]", ""));
+                double forwardCurrent = Convert.ToDouble(Regex.Replace(advancedList[1].PickerSelected, "[^\\d]", ""));
+                double driverVoltage = Convert.ToDouble(Regex.Replace(advancedList[3].PickerSelected, "[^\\d.]", ""));
+                double forwardVoltage = Convert.ToDouble(Regex.Replace(advancedList[2].PickerSelected, "[^\\d.]", ""));
+                double distance = Convert.ToDouble(Regex.Replace(advancedList[4].PickerSelected, "[^\\d]", ""));
 
 
                 // get our objects ready
@@ -101,7 +101,7 @@ namespace dratevex.Views
                     {
                         // A row is green when its distance lies within half a step of midDist, so
                         // a chosen distance between two rows marks the nearer one.
-                        if (Math.Abs(startDist - midDist) < interceptIncrement / 2)
+                        if (Math.Abs(startDist - midDist) < distanceStep / 2)
                         {
                             _advTableObjs.Add(new StandTableObj
                             {
@@ -133,7 +133,7 @@ namespace dratevex.Views
                     }
                     else
                     {
-                        if (Math.Abs(startDist - midDist) < interceptIncrement / 2)
+                        if (Math.Abs(startDist - midDist) < distanceStep / 2)
                         {
                             _advTableObjs.Add(new StandTableObj
                             {
@@ -164,9 +164,9 @@ namespace dratevex.Views
                     }
 
                     //recalc table for diff dist to leds
-                    startDist += interceptIncrement;
+                    startDist += distanceStep;
                     widthIncrement += (width - 30) / 20;
-                    currentMaxLeds = Calculators.Calculator.calcMaxLeds(cable, wFromLed / 1000, wBackToLed, ledUsage, startDist / 1000);
+                    currentMaxLeds = Calculators.Calculator.calcMaxLeds(cable, forwardCurrent / 1000, driverVoltage, forwardVoltage, startDist / 1000);
                 }
 
 
