@@ -14,8 +14,8 @@ namespace dratevex.Views
         double width = 0;
         double height = 0;
         /// <summary>
-        /// Expects standardCol in this order: 0 cable picker index, 1 driver voltage, 2 run length,
-        /// 3 fixture current, 4 extra loss. Any exception in the body is swallowed, leaving only
+        /// Expects standardCol in this order: 0 cable picker index, 1 fixture voltage, 2 run length,
+        /// 3 fixture current, 4 current range. Any exception in the body is swallowed, leaving only
         /// the rows built up to that point.
         /// </summary>
         public TableStandardPage(Data.StandardCalList standardCol)
@@ -31,17 +31,17 @@ namespace dratevex.Views
                 StandTblCol.ItemsSource = standTableObjs;
 
                 double fixtureCur = Convert.ToDouble(Regex.Replace(standardCol[3].PickerSelected, "[^\\d]", string.Empty));
-                double extraCabLos = Convert.ToDouble(Regex.Replace(standardCol[4].PickerSelected, "[^\\d]", string.Empty));
-                double driverVolt = Convert.ToDouble(Regex.Replace(standardCol[1].PickerSelected, "[^\\d]", string.Empty));
+                double currentRange = Convert.ToDouble(Regex.Replace(standardCol[4].PickerSelected, "[^\\d]", string.Empty));
+                double fixtureVolt = Convert.ToDouble(Regex.Replace(standardCol[1].PickerSelected, "[^\\d]", string.Empty));
                 Calculators.Cable cable = new Calculators.Cable(standardCol[0].pickerIndex);
                 double length = Convert.ToDouble(Regex.Replace(standardCol[2].PickerSelected, "[^\\d]", string.Empty))/1000;
-                // Step in amps splits fixture current plus extra loss into 20 parts, giving 21
+                // Step in amps splits fixture current plus current range into 20 parts, giving 21
                 // rows from 0. For example, 350 and 50 give 0.02 A, so the rows run 0, 20, ... 400
                 // mA.
-                double fixedIncremental = (fixtureCur/1000+ extraCabLos/1000)/20;
+                double fixedIncremental = (fixtureCur/1000+ currentRange/1000)/20;
                 for (int i = 0; i <= 20; i++)
                 {
-                    double VoltDrop = driverVolt + Calculators.Calculator.calcVoltDrop(cable, fixedIncremental * i, length);
+                    double driverVoltage = fixtureVolt + Calculators.Calculator.calcVoltDrop(cable, fixedIncremental * i, length);
                     // Even and odd rows differ only in background colour, which alternates the row
                     // shading.
                     if (i%2 == 0)
@@ -49,13 +49,13 @@ namespace dratevex.Views
                         // The fixture row goes in just before the first step above it. With 350 mA
                         // and a 20 mA step it lands between 340 and 360. Both checks are strict,
                         // so a fixture current equal to a step gets no highlighted row. With zero
-                        // extra loss that is always the case, because the last step equals the
+                        // current range that is always the case, because the last step equals the
                         // fixture current.
                         if (fixtureCur < fixedIncremental * i * 1000 && fixtureCur > fixedIncremental * (i - 1) * 1000)
                         {
                             standTableObjs.Add(new Data.StandTableObj()
                             {
-                                Down = ( driverVolt + Calculators.Calculator.calcVoltDrop(cable, fixtureCur / 1000, length)).ToString("0.000"),
+                                Down = ( fixtureVolt + Calculators.Calculator.calcVoltDrop(cable, fixtureCur / 1000, length)).ToString("0.000"),
                                 backClr = Color.FromHex("#ccffde"),
                                 width = "120",
                                 FontUp = FontAttributes.None,
@@ -66,7 +66,7 @@ namespace dratevex.Views
 
                         standTableObjs.Add(new Data.StandTableObj()
                         {
-                            Down = VoltDrop.ToString("0.000"),
+                            Down = driverVoltage.ToString("0.000"),
                             backClr = Color.AntiqueWhite,
                             width = "120",
                             FontUp = FontAttributes.None,
@@ -81,7 +81,7 @@ namespace dratevex.Views
                         {
                             standTableObjs.Add(new Data.StandTableObj()
                             {
-                                Down = (driverVolt + Calculators.Calculator.calcVoltDrop(cable, fixtureCur /1000, length)).ToString("0.000"),
+                                Down = (fixtureVolt + Calculators.Calculator.calcVoltDrop(cable, fixtureCur /1000, length)).ToString("0.000"),
                                 backClr = Color.FromHex("#ccffde"),
                                 width = "120",
                                 FontUp = FontAttributes.None,
@@ -92,7 +92,7 @@ namespace dratevex.Views
 
                         standTableObjs.Add(new Data.StandTableObj()
                         {
-                            Down = VoltDrop.ToString("0.000"),
+                            Down = driverVoltage.ToString("0.000"),
                             backClr = Color.AliceBlue,
                             width = "120",
                             FontUp = FontAttributes.None,
@@ -107,7 +107,7 @@ namespace dratevex.Views
                 _disTableObjs = new ObservableCollection<Data.StandTableObj>() { new Data.StandTableObj() { Down = "Voltage (V)", width = "120", FontUp = FontAttributes.Bold, backClr = Color.AliceBlue, Up = "Distance (m)", FontDown = FontAttributes.Bold } };
                 // One tenth of the raw length, so the 11 rows cover 0 to the full run. A raw 50
                 // gives 0, 5, ... 50 m, and the last row passes 50/1000, the same value as length.
-                double maxDistance = Convert.ToDouble(Regex.Replace(standardCol[2].PickerSelected, "[^\\d]", string.Empty)) / 10;
+                double distanceStep = Convert.ToDouble(Regex.Replace(standardCol[2].PickerSelected, "[^\\d]", string.Empty)) / 10;
                 for (int i = 0;i<11;i++)
                 {
                     if (i % 2 == 0)
@@ -118,11 +118,11 @@ namespace dratevex.Views
                         {
                             disTableObjs.Add(new Data.StandTableObj()
                             {
-                                Down = Convert.ToString(Calculators.Calculator.calcVoltDrop(cable,fixtureCur/1000,maxDistance*i/1000) + driverVolt),
+                                Down = Convert.ToString(Calculators.Calculator.calcVoltDrop(cable,fixtureCur/1000,distanceStep*i/1000) + fixtureVolt),
                                 backClr = Color.FromHex("#ccffde"),
                                 width = "120",
                                 FontUp = FontAttributes.None,
-                                Up = Convert.ToString(maxDistance * i)+"m",
+                                Up = Convert.ToString(distanceStep * i)+"m",
                                 FontDown = FontAttributes.None
                             });
                         }
@@ -130,11 +130,11 @@ namespace dratevex.Views
                         {
                             disTableObjs.Add(new Data.StandTableObj()
                             {
-                                Down = Convert.ToString(Calculators.Calculator.calcVoltDrop(cable, fixtureCur / 1000, maxDistance * i / 1000) + driverVolt),
+                                Down = Convert.ToString(Calculators.Calculator.calcVoltDrop(cable, fixtureCur / 1000, distanceStep * i / 1000) + fixtureVolt),
                                 backClr = Color.AntiqueWhite,
                                 width = "120",
                                 FontUp = FontAttributes.None,
-                                Up = Convert.ToString(maxDistance * i)+"m",
+                                Up = Convert.ToString(distanceStep * i)+"m",
                                 FontDown = FontAttributes.None
                             });
                         }
@@ -143,11 +143,11 @@ namespace dratevex.Views
                     {
                         disTableObjs.Add(new Data.StandTableObj()
                         {
-                            Down = Convert.ToString(Calculators.Calculator.calcVoltDrop(cable, fixtureCur / 1000, maxDistance * i / 1000) + driverVolt),
+                            Down = Convert.ToString(Calculators.Calculator.calcVoltDrop(cable, fixtureCur / 1000, distanceStep * i / 1000) + fixtureVolt),
                             backClr = Color.AliceBlue,
                             width = "120",
                             FontUp = FontAttributes.None,
-                            Up = Convert.ToString(maxDistance * i)+"m",
+                            Up = Convert.ToString(distanceStep * i)+"m",
                             FontDown = FontAttributes.None
                         });
                     }
