@@ -48,7 +48,7 @@ namespace dratevex.Tests
         public static PickerPop Popup(string prompt)
         {
             var pop = Assert.IsType<PickerPop>(Assert.Single(PopupNavigation.Instance.PopupStack));
-            Assert.Equal(prompt, pop.FindByName<Label>("ValueLable").Text);
+            Assert.Equal(prompt, pop.FindByName<Label>("ValueLabel").Text);
             return pop;
         }
 

@@ -14,14 +14,14 @@ namespace dratevex.Popups
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PickerPop
     {
-        Template list;
+        Template row;
         StandardCalculation standardCalculation;
         Picker standardPicker;
         AdvancedCalculation advancedCalculation;
-        Picker p;
+        Picker advancedPicker;
         /// <summary>
         /// Reads the picker's Template from its BindingContext. The picker must carry one, because
-        /// every later step uses list.
+        /// every later step uses row.
         /// </summary>
         public PickerPop(StandardCalculation standardCalculation, Picker p) //for stddefault
         {
@@ -32,40 +32,40 @@ namespace dratevex.Popups
             // Both branches read the same picker, since standardPicker was just set to p.
             if (standardCalculation != null)
             {
-                list = standardPicker.BindingContext as Template;
+                row = standardPicker.BindingContext as Template;
             }
             else
             {
 
-                list = p.BindingContext as Template;
+                row = p.BindingContext as Template;
             }
 
             // Runs before any input, so it copies the entry's initial text.
-            list.PickerSelected = ValueEntry.Text;
+            row.PickerSelected = ValueEntry.Text;
 
             // A title not listed here leaves the prompt label empty.
-            switch (list.lblTitle)
+            switch (row.lblTitle)
             {
                 case "Fixture Voltage":
 
-                    ValueLable.Text = "Enter Fixture Voltage (V)";
+                    ValueLabel.Text = "Enter Fixture Voltage (V)";
                     break;
 
                 case "Distance":
 
-                    ValueLable.Text = "Enter Distance (m)";
+                    ValueLabel.Text = "Enter Distance (m)";
                     break;
 
                 case "LED's forward Current":
 
-                    ValueLable.Text = "Enter LED's Forward Current (mA)";
+                    ValueLabel.Text = "Enter LED's Forward Current (mA)";
                     break;
                 case "Max driver Voltage":
-                    ValueLable.Text = "Enter Driver Voltage (V)";
+                    ValueLabel.Text = "Enter Driver Voltage (V)";
                     break;
 
                 case "Forward Voltage per LED":
-                    ValueLable.Text = "Enter Forward Voltage (V)";
+                    ValueLabel.Text = "Enter Forward Voltage (V)";
                     break;
             }
         }
@@ -76,42 +76,42 @@ namespace dratevex.Popups
             InitializeComponent();
             this.advancedCalculation = advancedCalculation;
 
-            this.p = p;
-            // This constructor never sets standardCalculation, so list always comes from p.
+            advancedPicker = p;
+            // This constructor never sets standardCalculation, so row always comes from p.
             if (standardCalculation != null)
             {
 
-                list = standardPicker.BindingContext as Template;
+                row = standardPicker.BindingContext as Template;
             }
             else
             {
 
-                list = p.BindingContext as Template;
+                row = p.BindingContext as Template;
             }
 
-            list.PickerSelected = ValueEntry.Text;
+            row.PickerSelected = ValueEntry.Text;
 
-            switch (list.lblTitle)
+            switch (row.lblTitle)
             {
                 case "Fixture Voltage":
-                    ValueLable.Text = "Enter Fixture Voltage (V)";
+                    ValueLabel.Text = "Enter Fixture Voltage (V)";
                     break;
 
                 case "Distance":
 
-                    ValueLable.Text = "Enter Distance (m)";
+                    ValueLabel.Text = "Enter Distance (m)";
                     break;
 
                 case "LED's forward Current":
 
-                    ValueLable.Text = "Enter LED's Forward Current (mA)";
+                    ValueLabel.Text = "Enter LED's Forward Current (mA)";
                     break;
                 case "Max driver Voltage":
-                    ValueLable.Text = "Enter Driver Voltage (V)";
+                    ValueLabel.Text = "Enter Driver Voltage (V)";
                     break;
 
                 case "Forward Voltage per LED":
-                    ValueLable.Text = "Enter Forward Voltage (V)";
+                    ValueLabel.Text = "Enter Forward Voltage (V)";
                     break;
             }
         }
@@ -217,42 +217,42 @@ namespace dratevex.Popups
             // Null or empty text skips the update and keeps the popup open.
             if (ValueEntry.Text != null && !ValueEntry.Text.Equals(""))
             {
-                switch (list.pickerName)
+                switch (row.pickerName)
                 {
                     case "Voltage":
-                        list.picker[list.picker.Count - 1] = ValueEntry.Text + " V";
+                        row.picker[row.picker.Count - 1] = ValueEntry.Text + " V";
                         break;
 
                     case "Distance":
                         // No space before the unit here, unlike the others, e.g. "5m".
-                        list.picker[list.picker.Count - 1] = ValueEntry.Text + "m";
+                        row.picker[row.picker.Count - 1] = ValueEntry.Text + "m";
                         break;
 
                     case "LEDsCurrent":
-                        list.picker[list.picker.Count - 1] = ValueEntry.Text + " mA";
+                        row.picker[row.picker.Count - 1] = ValueEntry.Text + " mA";
                         break;
                     case "Current":
-                        list.picker[list.picker.Count - 1] = ValueEntry.Text + " mA";
+                        row.picker[row.picker.Count - 1] = ValueEntry.Text + " mA";
                         break;
                     case "driverVoltage":
-                        list.picker[list.picker.Count - 1] = ValueEntry.Text + " V";
+                        row.picker[row.picker.Count - 1] = ValueEntry.Text + " V";
                         break;
 
                 }
-                list.picker.Add("Custom");
+                row.picker.Add("Custom");
 
                 // standardPicker is set only by the standard constructor, so its null state tells
                 // which calculation to rerun.
                 if (standardPicker != null)
                 {
-                    standardPicker.ItemsSource = list.picker;
-                    standardPicker.SelectedIndex = list.picker.Count - 2;
+                    standardPicker.ItemsSource = row.picker;
+                    standardPicker.SelectedIndex = row.picker.Count - 2;
                     (standardCalculation.BindingContext as StandardCalculationViewModel).StartCalculation();
                 }
                 else
                 {
-                    p.ItemsSource = list.picker;
-                    p.SelectedIndex = list.picker.Count - 2;
+                    advancedPicker.ItemsSource = row.picker;
+                    advancedPicker.SelectedIndex = row.picker.Count - 2;
                     (advancedCalculation.BindingContext as AdvancedCalculationViewModel).StartCalculation();
                 }
                 await PopupNavigation.Instance.PopAsync();
@@ -266,16 +266,16 @@ namespace dratevex.Popups
         /// then recalculates. With only "Custom" in the list the index is -1, which clears the
         /// selection.
         /// </summary>
-        private async void Cancel_Clicked_1(object sender, EventArgs e)
+        private async void Cancel_Clicked(object sender, EventArgs e)
         {
             if (standardPicker != null)
             {
-                standardPicker.SelectedIndex = list.picker.Count - 2;
+                standardPicker.SelectedIndex = row.picker.Count - 2;
                 (standardCalculation.BindingContext as StandardCalculationViewModel).StartCalculation();
             }
             else
             {
-                p.SelectedIndex = list.picker.Count - 2;
+                advancedPicker.SelectedIndex = row.picker.Count - 2;
                 (advancedCalculation.BindingContext as AdvancedCalculationViewModel).StartCalculation();
             }
             await PopupNavigation.Instance.PopAsync();
